@@ -51,40 +51,33 @@ public class ItemManager
         // The guard makes this run once, so TotalLevel below is summed only once. ItemCount is
         // reused for each of the four counts read here.
         ItemCount = (int)GlobalTemplate.Tem("WFRCount").value;
-        WInfo wInfo = null;
         wfrInfos = new List<WInfo>();
         for (int i = 0; i < ItemCount; i++)
         {
             // Item keys are 1-based: with a count of 3 they are "WFR1", "WFR2", "WFR3".
-            wInfo = WInfo.Create(string.Format("WFR{0}", i + 1), "FR");
-            wfrInfos.Add(wInfo);
+            wfrInfos.Add(WInfo.Create(string.Format("WFR{0}", i + 1), "FR"));
         }
 
         ItemCount = (int)GlobalTemplate.Tem("WLRCount").value;
-        WInfo wInfo1 = null;
         wlrInfos = new List<WInfo>();
         for (int j = 0; j < ItemCount; j++)
         {
-            wInfo1 = WInfo.Create(string.Format("WLR{0}", j + 1), "LR");
-            wlrInfos.Add(wInfo1);
+            wlrInfos.Add(WInfo.Create(string.Format("WLR{0}", j + 1), "LR"));
         }
 
         ItemCount = (int)GlobalTemplate.Tem("WTCount").value;
-        WInfo wInfo2 = null;
         wtInfos = new List<WInfo>();
         for (int k = 0; k < ItemCount; k++)
         {
-            wInfo2 = WInfo.Create(string.Format("WT{0}", k + 1), "T");
-            wtInfos.Add(wInfo2);
+            wtInfos.Add(WInfo.Create(string.Format("WT{0}", k + 1), "T"));
         }
 
         ItemCount = (int)GlobalTemplate.Tem("ThemeCount").value;
-        ThemeTemplate themeInfo = null;
         for (int l = 0; l < ItemCount; l++)
         {
             // Theme keys are 1-based and zero-padded to four digits: l = 0 gives "T0001", l = 11
             // gives "T0012".
-            themeInfo = ThemeTemplate.Tem(string.Format("T{0:D4}", l + 1));
+            ThemeTemplate themeInfo = ThemeTemplate.Tem(string.Format("T{0:D4}", l + 1));
             TotalLevel += themeInfo.LevelsList.Count;
             ThemesInfo.Add(themeInfo);
         }
